@@ -188,8 +188,9 @@ namespace UnityEngine {
 
 			// Colliders that start to overlap: each object hears of the other.
 			HashSet<(Collider, Collider)> now = new ();
-			foreach (Collider a in Live ().OfType<Collider> ()) {
-				foreach (Collider b in Live ().OfType<Collider> ()) {
+			List<Collider> colliders = Live ().OfType<Collider> ().ToList ();
+			foreach (Collider a in colliders) {
+				foreach (Collider b in colliders) {
 					if (a.gameObject != b.gameObject && (a.transform.position - b.transform.position).magnitude < a.radius + b.radius && now.Add ((a, b)) && !touching.Contains ((a, b))) {
 						bool trigger = a.isTrigger || b.isTrigger;
 						a.SendMessage (trigger ? "OnTriggerEnter" : "OnCollisionEnter", trigger ? b : new Collision (), default);
