@@ -92,10 +92,13 @@ public class Enemy : MonoBehaviour {
 
 	private void HuntSound() {
 		float distance = (lastSoundPosition - transform.position).magnitude;
-		// Reaching the sound returns to patrol, resuming at the same waypoint index it left.
+		// Reaching the sound resumes patrol at the waypoint index it left, or idles with no waypoints.
 		if (distance < closeDistance) {
-			state = EnemyState.Patrol;
-			agent.SetDestination(waypoints[waypointN].position);
+			state = EnemyState.Idle;
+			if (waypoints.Length > 0) {
+				state = EnemyState.Patrol;
+				agent.SetDestination(waypoints[waypointN].position);
+			}
 		}
 	}
 

@@ -23,7 +23,6 @@ namespace UnityEngine {
 		public static Vector3 Lerp (Vector3 a, Vector3 b, float t) => a + (b - a) * Math.Clamp (t, 0, 1);
 		public static Vector3 ClampMagnitude (Vector3 v, float maxLength) => v.magnitude > maxLength ? v.normalized * maxLength : v;
 
-		// Turns a toward b by the share t of the angle between them.
 		public static Vector3 Slerp (Vector3 a, Vector3 b, float t) {
 			t = Math.Clamp (t, 0, 1);
 			Vector3 from = a.normalized, to = b.normalized;
@@ -52,7 +51,6 @@ namespace UnityEngine {
 
 		public static implicit operator bool (Object o) => o != null && !o.destroyed;
 
-		// It goes at the frame's end.
 		public static void Destroy (GameObject obj) => Engine.doomed.Add (obj);
 
 		public static T FindObjectOfType<T> () => Engine.Live ().OfType<T> ().FirstOrDefault ();
@@ -157,7 +155,6 @@ namespace UnityEngine {
 		public static float deltaTime;
 	}
 
-	// The scene, the frame loop, delayed calls, contact events.
 	public static class Engine {
 		public static List<GameObject> objects = new ();
 		internal static List<GameObject> doomed = new ();
@@ -238,7 +235,6 @@ namespace UnityEngine.SceneManagement {
 	public static class SceneManager {
 		static Scene active;
 		internal static string loading;
-		// For the host to build the scene.
 		public static event Action<Scene> sceneLoaded;
 
 		public static void LoadScene (string sceneName) => loading = sceneName;

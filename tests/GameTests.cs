@@ -93,9 +93,13 @@ public class GameTests {
 		Assert.Equal (Enemy.EnemyState.Patrol, guard.state);
 		Assert.Equal (1, guard.waypointN);
 		Assert.InRange (guard.transform.position.x, -3, -2);
-		Sound (guard.transform.position.x, 13.5f);
+		SoundObject near = Sound (guard.transform.position.x, 13.5f);
 		Run (0.5f);
 		Assert.Equal (new[] { "Notices", "Notices" }, guard.animator.triggers);
+		guard.waypoints = [];
+		near.SoundCompleted ();
+		Run (1);
+		Assert.Equal (Enemy.EnemyState.Idle, guard.state);
 	}
 
 	[Fact]
